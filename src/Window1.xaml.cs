@@ -52,7 +52,7 @@ namespace hpprobar3
 
             // If application is getting a length of 3 then its from hpUpdates (Only getting two).
             // If length is 4 then it comes from HP bios update
-            if (args.Length >= 3)
+            if (args.Length >= 3 && args[2].Equals("BIOS"))
             {
                 // Check for BIOS
                 if (args[2].Equals("BIOS") && args.Length >= 4)
@@ -60,8 +60,12 @@ namespace hpprobar3
                     // Use console region to determine which language should be used.
                     string[] words = findBiosText(findRegion().ToUpper());
 
-                    textBlock1.Text = words[0];
-                    textBlock2.Text = words[1];
+                    // A language with no BIOS file gives null: the lines stay empty and the bar still runs.
+                    if (words != null)
+                    {
+                        textBlock1.Text = words[0];
+                        textBlock2.Text = words[1];
+                    }
 
                     // Datatype convertion - get expected seconds for BIOS update.
                     int time = Int32.Parse(args[3]);
@@ -171,6 +175,7 @@ namespace hpprobar3
                 StreamReader(assembly.GetManifestResourceStream(chosenFile), Encoding.Unicode);
 
                 string myString = myFile.ReadToEnd();
+                myFile.Close();
 
                 // Splitting on both CR and LF with empty entries removed drops the blank piece
                 // between CR and LF. In the BIOS file, the first line goes to textBlock1 and the
@@ -226,6 +231,7 @@ namespace hpprobar3
                 StreamReader(assembly.GetManifestResourceStream(chosenFile), Encoding.Unicode);
 
                 string myString = myFile.ReadToEnd();
+                myFile.Close();
 
                 char[] delimiter = { '\r', '\n' };
                 // define the delimiter you would like to use for splitting
