@@ -54,8 +54,8 @@ namespace hpprobar3
             // If length is 4 then it comes from HP bios update
             if (args.Length >= 3 && args[2].Equals("BIOS"))
             {
-                // Check for BIOS
-                if (args[2].Equals("BIOS") && args.Length >= 4)
+                // BIOS also needs the expected seconds.
+                if (args.Length >= 4)
                 {
                     // Use console region to determine which language should be used.
                     string[] words = findBiosText(findRegion().ToUpper());
