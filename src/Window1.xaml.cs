@@ -58,13 +58,13 @@ namespace hpprobar3
                 if (args.Length >= 4)
                 {
                     // Use console region to determine which language should be used.
-                    string[] words = findBiosText(findRegion().ToUpper());
+                    string[] lines = findBiosText(findRegion().ToUpper());
 
                     // A language with no BIOS file gives null: the lines stay empty and the bar still runs.
-                    if (words != null)
+                    if (lines != null)
                     {
-                        textBlock1.Text = words[0];
-                        textBlock2.Text = words[1];
+                        textBlock1.Text = lines[0];
+                        textBlock2.Text = lines[1];
                     }
 
                     // Datatype convertion - get expected seconds for BIOS update.
@@ -183,11 +183,11 @@ namespace hpprobar3
                 char[] delimiter = { '\r', '\n' };
                 // define the delimiter you would like to use for splitting
 
-                string[] words = myString.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
+                string[] lines = myString.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
                 // The value StringSplitOptions.RemoveEmptyEntries tells to omit returned strings that
                 // are empty strings from the array.
 
-                return words;
+                return lines;
             }
             catch (Exception e)
             {
@@ -236,10 +236,10 @@ namespace hpprobar3
                 char[] delimiter = { '\r', '\n' };
                 // define the delimiter you would like to use for splitting
 
-                string[] words = myString.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
+                string[] lines = myString.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
                 // The value StringSplitOptions.RemoveEmptyEntries tells to omit returned strings that
                 // are empty strings from the array.
-                return words[0];
+                return lines[0];
             }
             catch (Exception e)
             {
